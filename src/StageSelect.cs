@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class StageSelect : MonoBehaviour
+{
+    public StageSelect() { }
+    void Start()
+    {
+
+    }
+    void Update()
+    {
+    }
+    public void Select(int i) 
+    { 
+        // Scene names follow "main" plus the number, e.g. 3 loads "main3".
+        SceneManager.LoadScene("main"+i);
+    }
+}
