@@ -205,31 +205,21 @@ public class EnemyTests : World
         Assert.All(legs, steps => Assert.InRange(steps, 1, 49));
     }
 
-    [Fact]
-    public void Chais_AcceleratesToReachThePlayerInTheTimeLeft()
+    // 6 units away with 1.5 s left asks for 6 x 2 / 2.25; 100 away would ask for more than 10.
+    [Theory]
+    [InlineData(6, 6 * 2 / 2.25f)]
+    [InlineData(100, 10)]
+    public void Chais_AcceleratesToReachThePlayerInTheTimeLeftAtMost10(float distance, float acceleration)
     {
-        Obj("Player", "p", 6, 0);
+        Obj("Player", "p", distance, 0);
         GameObject chaser = Obj("chaser", "chara", 0, 0);
         chaser.AddComponent<Rigidbody>();
         Chais chais = chaser.AddComponent<Chais>();
 
         Engine.Step();
-        Assert.Equal(6 * 2 / 2.25f, chais.acceleration.x, 3);
+        Assert.Equal(acceleration, chais.acceleration.x, 3);
         Engine.Step(20);
-        Assert.InRange(chaser.transform.position.x, 0.01f, 6);
+        Assert.InRange(chaser.transform.position.x, 0.01f, distance);
         Assert.Equal(0f, chaser.transform.position.z);
-    }
-
-    [Fact]
-    public void Chais_AcceleratesAtMost10()
-    {
-        Obj("Player", "p", 100, 0);
-        GameObject chaser = Obj("chaser", "chara", 0, 0);
-        chaser.AddComponent<Rigidbody>();
-        Chais chais = chaser.AddComponent<Chais>();
-
-        Engine.Step();
-
-        Assert.Equal(10f, chais.acceleration.magnitude, 3);
     }
 }

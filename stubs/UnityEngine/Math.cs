@@ -87,18 +87,13 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b;
+        readonly int rgb;
 
-        Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-        }
+        Color(int rgb) => this.rgb = rgb;
 
-        public static Color red => new Color(1, 0, 0);
-        public static Color green => new Color(0, 1, 0);
-        public static Color blue => new Color(0, 0, 1);
+        public static Color red => new Color(0xff0000);
+        public static Color green => new Color(0x00ff00);
+        public static Color blue => new Color(0x0000ff);
     }
 
     public static class Debug
