@@ -25,7 +25,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = maxDistance;
-            foreach (Collider box in Colliders(Engine.Live()))
+            foreach (Collider box in Colliders(Engine.objects))
             {
                 Vector3 o = ray.origin, d = ray.direction, min = box.min, max = box.max;
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
@@ -75,14 +75,17 @@ namespace UnityEngine
                 }
             }
             List<Collider> boxes = Colliders(frame);
+            // Each box's bounds and body, found once a step rather than once a pair.
+            Vector3[] min = boxes.Select(b => b.min).ToArray(), max = boxes.Select(b => b.max).ToArray();
+            Rigidbody[] bodies = boxes.Select(b => b.GetComponent<Rigidbody>()).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < boxes.Count; i++)
             {
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     Collider a = boxes[i], b = boxes[j];
-                    Rigidbody bodyA = a.GetComponent<Rigidbody>(), bodyB = b.GetComponent<Rigidbody>();
-                    if (bodyA == null && bodyB == null || a.gameObject == b.gameObject || Overlap(a, b, out int axis) <= 0)
+                    Rigidbody bodyA = bodies[i], bodyB = bodies[j];
+                    if (bodyA == null && bodyB == null || a.gameObject == b.gameObject || Overlap(min[i], max[i], min[j], max[j], out int axis) <= 0)
                     {
                         continue;
                     }
@@ -107,13 +110,13 @@ namespace UnityEngine
         }
 
         // The smallest overlap of the two boxes and its axis; not above zero when they are apart.
-        static float Overlap(Collider a, Collider b, out int axis)
+        static float Overlap(Vector3 minA, Vector3 maxA, Vector3 minB, Vector3 maxB, out int axis)
         {
             float least = float.PositiveInfinity;
             axis = 0;
             for (int i = 0; i < 3; i++)
             {
-                float overlap = Math.Min(a.max[i], b.max[i]) - Math.Max(a.min[i], b.min[i]);
+                float overlap = Math.Min(maxA[i], maxB[i]) - Math.Max(minA[i], minB[i]);
                 if (overlap < least)
                 {
                     least = overlap;
