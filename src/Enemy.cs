@@ -147,6 +147,7 @@ public class Enemy : MonoBehaviour
                     Vector3 force = this.muzzle.forward * this.speed;
                     ball.GetComponent<Rigidbody>().AddForce(force);
                     ball.transform.position = muzzle.position;
+                    ball.transform.SetParent(transform);
                     Interball = 0.0f;
                     InterKey = false;
                 }

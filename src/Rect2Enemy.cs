@@ -122,7 +122,7 @@ public class Rect2Enemy : MonoBehaviour
         RaycastHit raycastHit;
         // Rays are limited to 100 units, so bounce checks past that distance see nothing.
         bool isHit = Physics.Raycast(ray, out raycastHit, 100);
-        GameObject hitObject = raycastHit.collider.gameObject;
+        GameObject hitObject = raycastHit.collider?.gameObject;
         Vector3 hitPoint = raycastHit.point;
         Vector3 hitNormal = raycastHit.normal;
         Vector3 inDirection = ray.direction;
@@ -136,7 +136,7 @@ public class Rect2Enemy : MonoBehaviour
         Ray ray2 = new Ray(hitPoint, res);
         RaycastHit raycastHit2;
         bool isHit2 = Physics.Raycast(ray2, out raycastHit2, 100);
-        GameObject hitObject2 = raycastHit2.collider.gameObject;
+        GameObject hitObject2 = raycastHit2.collider?.gameObject;
         Vector3 hitPoint2 = raycastHit2.point;
         Vector3 hitNormal2 = raycastHit2.normal;
         Vector3 inDirection2 = ray2.direction;
@@ -147,11 +147,14 @@ public class Rect2Enemy : MonoBehaviour
         Ray ray3 = new Ray(hitPoint2, res2);
         RaycastHit raycastHit3;
         bool isHit3 = Physics.Raycast(ray3, out raycastHit3,100);
-        if (isHit||isHit2)
+        // A leg that hit nothing has no point to bounce from, so each bounce counts only after a
+        // hit.
+        if (isHit)
         {
             // Any of the three legs (direct, first bounce, second bounce) reaching the player is
             // enough to fire.
-            if (raycastHit.collider.name == "Player" || raycastHit2.collider.name == "Player" || raycastHit3.collider.name == "Player")
+            if (raycastHit.collider.name == "Player" || (isHit2 && raycastHit2.collider.name == "Player")
+                || (isHit2 && isHit3 && raycastHit3.collider.name == "Player"))
             {
                 if (InterKey)
                 {
@@ -170,10 +173,8 @@ public class Rect2Enemy : MonoBehaviour
                 }
             }
         }
-        // DrawRay takes a direction, so origin + res·100 draws from the origin along that sum
-        // rather than to a point.
-        Debug.DrawRay(ray2.origin, ray2.origin + res * 100, Color.blue, 0.1f, false);
-        Debug.DrawRay(ray3.origin, ray3.origin+ res2 * 100, Color.green, 0.1f, false);
+        Debug.DrawRay(ray2.origin, res * 100, Color.blue, 0.1f, false);
+        Debug.DrawRay(ray3.origin, res2 * 100, Color.green, 0.1f, false);
         Debug.DrawRay(ray.origin, ray.direction * 10, Color.red, 0.1f, false);
     }
     private void OnCollisionEnter(Collision collision)

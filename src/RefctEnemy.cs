@@ -127,7 +127,9 @@ public class RefctEnemy : MonoBehaviour
         RaycastHit hit2;
         var flag2 = Physics.Raycast(refRay, out hit2, 100.0f);
   
-        if (flag || flag2 == true)
+        // A ray that hit nothing has no point to bounce from, so the reflection counts only after a
+        // hit.
+        if (flag)
         {
             if ((hit.collider != null && hit.collider.name == "Player") || (hit2.collider != null && hit2.collider.name == "Player"))
             {

@@ -55,6 +55,20 @@ public class EnemyTests : World
         Assert.Equal(1, Count("tama"));
     }
 
+    // Enemy counts the shells under it, so no more than TamaKey fly at once; one that ends frees
+    // a shot.
+    [Fact]
+    public void Enemy_KeepsAtMostTamaKeyShellsInFlight()
+    {
+        Tank("Enemy", Box("Player", "p", 0, 5, 40, 1));
+
+        Engine.Step(10);
+        Assert.Equal(1, Count("tama"));
+        Object.Destroy(GameObject.FindGameObjectWithTag("tama"));
+        Engine.Step(5);
+        Assert.Equal(1, Count("tama"));
+    }
+
     // The player at (-5, -5) bears -135 degrees from the tank.
     [Theory]
     [InlineData("Enemy", 45)]
@@ -100,6 +114,33 @@ public class EnemyTests : World
         Engine.Step();
 
         Assert.Equal(fires ? 1 : 0, Count("tama"));
+    }
+
+    // With nothing behind the player the bounces meet nothing, and the direct sight still fires.
+    [Fact]
+    public void Rect2Enemy_FiresOnSightWhenItsBouncesMeetNothing()
+    {
+        Tank("Rect2Enemy", Box("Player", "p", 0, 5, 40, 1));
+
+        Engine.Step();
+
+        Assert.Equal(1, Count("tama"));
+    }
+
+    // A muzzle ray that meets nothing has no point to bounce from; the player lies on the same line
+    // from the world's origin, where the bounce would start if the miss were taken as a hit.
+    [Theory]
+    [InlineData("RefctEnemy")]
+    [InlineData("Rect2Enemy")]
+    public void BouncingEnemies_HoldFireWhenTheMuzzleRayMeetsNothing(string kind)
+    {
+        GameObject player = Box("Player", "p", 0, 5);
+        player.transform.position = new Vector3(0, 0, 5);
+        Tank(kind, player).transform.position = new Vector3(10, 1, 0);
+
+        Engine.Step();
+
+        Assert.Equal(0, Count("tama"));
     }
 
     [Theory]
