@@ -117,7 +117,7 @@ public class RefctEnemy : MonoBehaviour
         // Height fixed at 1 so the ray stays in the play plane whatever the muzzle height.
         Ray ray = new Ray(new Vector3(muzzle.position.x, 1, muzzle.position.z),muzzle.forward);
         RaycastHit hit;
-        var flag = Physics.Raycast(ray, out hit, 100.0F);
+        var isHit = Physics.Raycast(ray, out hit, 100.0F);
         var hitPosition = hit.point;
         var normal = hit.normal;
         var inVec = ray.direction;
@@ -125,20 +125,20 @@ public class RefctEnemy : MonoBehaviour
         var refVec = 2.0f * normal * Vector3.Dot(normal, -inVec) + inVec;
         var refRay = new Ray(hitPosition, refVec);
         RaycastHit hit2;
-        var flag2 = Physics.Raycast(refRay, out hit2, 100.0f);
+        var isHit2 = Physics.Raycast(refRay, out hit2, 100.0f);
   
         // A ray that hit nothing has no point to bounce from, so the reflection counts only after a
         // hit.
-        if (flag)
+        if (isHit)
         {
             if ((hit.collider != null && hit.collider.name == "Player") || (hit2.collider != null && hit2.collider.name == "Player"))
             {
                 if (InterKey == true)
                 {
-                    GameObject prefab = Instantiate(bullet);
-                    Vector3 v = muzzle.forward * speed;
-                    prefab.GetComponent<Rigidbody>().AddForce(v);
-                    prefab.transform.position = muzzle.position;
+                    GameObject ball = Instantiate(bullet);
+                    Vector3 force = muzzle.forward * speed;
+                    ball.GetComponent<Rigidbody>().AddForce(force);
+                    ball.transform.position = muzzle.position;
                     TamaKey -= 1;
                     Interball = 0;
                     //ボール生成までの間隔をリセットする処理
