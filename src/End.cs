@@ -13,13 +13,12 @@ public class End : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Scene stageIndex = SceneManager.GetActiveScene();
     }
 
     // Update is called once per frame
     void Update()
     {
-        Scene stageIndex = SceneManager.GetActiveScene();
+        Scene scene = SceneManager.GetActiveScene();
         play = GameObject.Find("Player");
         // Returns null once no object tagged "chara" is left, which is what counts as the level
         // being won.
@@ -33,7 +32,7 @@ public class End : MonoBehaviour
             if(Input.GetKeyDown(KeyCode.R))
             {
                 Time.timeScale = 1;
-                SceneManager.LoadScene(stageIndex.name);
+                SceneManager.LoadScene(scene.name);
             }
             if (Input.GetKeyDown(KeyCode.Q))
             {
@@ -50,7 +49,7 @@ public class End : MonoBehaviour
                 Time.timeScale = 1;
                 // The next level is the next scene in build order, so stages must be listed
                 // consecutively in the build settings.
-                SceneManager.LoadScene(stageIndex.buildIndex+1);
+                SceneManager.LoadScene(scene.buildIndex+1);
             }
             if (Input.GetKeyDown(KeyCode.Q))
             {

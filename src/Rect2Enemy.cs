@@ -117,7 +117,6 @@ public class Rect2Enemy : MonoBehaviour
 
     void EnemyBallet()
     {
-        float magnitude = 1000.0f;
         Ray ray = new Ray(new Vector3(muzzle.position.x, 1, muzzle.position.z), muzzle.forward);
         RaycastHit raycastHit;
         // Rays are limited to 100 units, so bounce checks past that distance see nothing.

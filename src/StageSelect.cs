@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class StageSelect : MonoBehaviour
 {
-    public StageSelect() { }
     void Start()
     {
 
