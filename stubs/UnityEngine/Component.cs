@@ -94,7 +94,7 @@ namespace UnityEngine
         public Vector3 velocity;
 
         // Mass 1, one fixed step of force.
-        public void AddForce(Vector3 force) => velocity += force * 0.02f;
+        public void AddForce(Vector3 force) => velocity += force * Physics.Step;
 
         public void MovePosition(Vector3 position) => transform.position = position;
     }

@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale { get; set; } = 1;
-        public static float deltaTime => 0.02f * timeScale;
+        public static float deltaTime => Physics.Step * timeScale;
     }
 
     public enum KeyCode

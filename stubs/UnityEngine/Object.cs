@@ -85,13 +85,13 @@ namespace UnityEngine
             copy.transform.localRotation = transform.localRotation;
             foreach (Component c in components)
             {
-                Component field = c.Clone();
-                field.gameObject = copy;
-                if (field is MonoBehaviour script)
+                Component clone = c.Clone();
+                clone.gameObject = copy;
+                if (clone is MonoBehaviour script)
                 {
                     script.started = false;
                 }
-                copy.components.Add(field);
+                copy.components.Add(clone);
             }
             foreach (Transform child in transform)
             {

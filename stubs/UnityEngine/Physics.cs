@@ -14,7 +14,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        const float Step = 0.02f, Face = 1e-4f;
+        internal const float Step = 0.02f;
+        const float Face = 1e-4f;
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) =>
